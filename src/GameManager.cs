@@ -5,6 +5,9 @@ public class GameManager : MonoBehaviour
 	
 	public static GameManager instance;
 	
+	// Scene indices of the build
+	public enum LEVELS { GAMEPLAY = 1 }
+	
 	public int	 				score;
 	public float 				time;
 	
