@@ -9,6 +9,10 @@ public class Bullet : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
+		// Reaching the car, the bullet deals its owner's damage.
+		if(other.gameObject.name == "Car" && owner)
+			GameManager.instance.updateDamage(owner.GetComponent<AICharacterControlRanged>() ? owner.GetComponent<AICharacterControlRanged>().damage : owner.GetComponent<AICharacterControlShotgun>().damage, owner.transform);
+		
 		if(other.transform.parent == null || other.transform.parent.name != "Colliders")
 		{
 			Destroy(gameObject);
