@@ -256,7 +256,7 @@ public static class Scenes
 		manager.EnemyHolder = holder;
 		manager.SUVStartTrans = Make("SUVStart", new Vector3(0, 0.5f, 40)).transform;
 		manager.slowSpeed = 0.25f;
-		manager.slowTime = 0.25f;
+		manager.slowTime = 0.5f;
 		manager.bottomBorder = bottomBorder;
 		manager.gameOverTimer = 0.5f;
 		manager.endGameSlowMo = 0.1f;

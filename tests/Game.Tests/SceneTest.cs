@@ -48,14 +48,14 @@ public abstract class SceneTest
 
 	protected static T[] All<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
-	/// <summary>Frames until the condition holds, for what waits on a download (bounded).</summary>
-	protected void FramesUntil(Func<bool> condition)
+	/// <summary>Frames until the condition holds (bounded), sleeping between them where a download is awaited.</summary>
+	protected void FramesUntil(int sleep, Func<bool> condition)
 	{
-		for (int i = 0; i < 500 && !condition(); i++)
+		for (int i = 0; i < 1000 && !condition(); i++)
 		{
 			Run("frames 1");
-			System.Threading.Thread.Sleep(10);
+			System.Threading.Thread.Sleep(sleep);
 		}
-		Assert.True(condition());
+		Assert.True(condition(), string.Join("\n", Out));
 	}
 }
