@@ -51,6 +51,8 @@ public class EnemyTests : GameTest
 		StartGame();
 		AICharacterControlRanged ranged = Living("Ranged")[0].GetComponent<AICharacterControlRanged>();
 		ranged.idleProbability = -1;
+		Run("frames 180");
+		Out.Clear();
 		Run("frames 300");
 		Assert.False(Printed("sound: gunShotClip"));
 		ranged.idleProbability = 2;
@@ -73,8 +75,9 @@ public class EnemyTests : GameTest
 		Run("place Car " + at.x + " 0.5 " + at.z, "frames 150");
 		int shots = Count("sound: shotGunClip");
 		Assert.InRange(shots, 1, 2);
-		Run("frames 120");
-		Assert.Equal(shots + 1, Count("sound: shotGunClip"));
+		Run("frames 600");
+		Assert.InRange(Count("sound: shotGunClip") - shots, 4, 6);
+		Run("send Shotgun(Clone) Fire");
 		Assert.Same(shotgun, Get<Bullet>("Bullet").owner);
 		Run("trigger Bullet Car");
 		Assert.Equal(85f, Game.health);

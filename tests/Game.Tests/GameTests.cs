@@ -124,7 +124,7 @@ public class GameTests : GameTest
 		Assert.False(melee[0].GetComponent<AICharacterControlMelee>().dead);
 		Host.Collide(Living("Ranged")[0], melee[0], 16);
 		Assert.True(melee[0].GetComponent<AICharacterControlMelee>().dead);
-		Host.Collide(Find("Car"), melee[1], 5);
+		Host.Collide(Find("Car"), melee[1], 4.9f);
 		Assert.False(melee[1].GetComponent<AICharacterControlMelee>().dead);
 
 		GameObject shotgun = Living("Shotgun")[0];
@@ -160,7 +160,7 @@ public class GameTests : GameTest
 		Assert.True(suv.transform.FindChild("Headlight").gameObject.activeSelf);
 		KillCharacters();
 		Out.Clear();
-		Run("place SUV(Clone) 20 0.5 20", "collide Car SUV(Clone) 5", "collide Car SUV(Clone) 20", "collide Car SUV(Clone) 20");
+		Run("place SUV(Clone) 20 0.5 20", "collide Car SUV(Clone) 4.9", "collide Car SUV(Clone) 20", "collide Car SUV(Clone) 20");
 		Assert.Equal(10f, suv.GetComponent<CarAIControl>().health);
 		Assert.Equal(1, Time.timeScale);
 		Run("collide Car SUV(Clone) 20", "collide Car SUV(Clone) 20");

@@ -22,7 +22,7 @@ public class SoundTests : GameTest
 
 		SoundController.IsMuteSfx = true;
 		SoundController.playSoundID(SoundMap.SoundID.ComboStart);
-		Assert.Equal(2, Count("sound"));
+		Assert.Equal(2, Count("sound: "));
 	}
 
 	[Fact]
