@@ -115,10 +115,7 @@ namespace UnityEngine
 		static void LoadLevel(int level)
 		{
 			sPendingLevel = -1;
-			foreach (GameObject go in sObjects) go.mDestroyed = true;
-			foreach (MonoBehaviour mb in sBehaviours) mb.mDestroyed = true;
-			sObjects.Clear();
-			sBehaviours.Clear();
+			foreach (GameObject go in sObjects.ToArray()) destroyTree(go);
 			sDestroys.Clear();
 			sRoutines.Clear();
 			sBuilding = true;
@@ -251,7 +248,10 @@ namespace UnityEngine
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<Component> sources = new List<Component>();
+			bool building = sBuilding;
+			sBuilding = true;
 			GameObject copy = copyTree(original, null, map, sources);
+			sBuilding = building;
 			copy.name = original.name + "(Clone)";
 			copy.transform.localPosition = position;
 			copy.transform.localRotation = rotation;
@@ -269,8 +269,6 @@ namespace UnityEngine
 
 		static GameObject copyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> sources)
 		{
-			bool building = sBuilding;
-			sBuilding = true;
 			GameObject copy = new GameObject(src.name);
 			copy.tag = src.tag;
 			copy.layer = src.layer;
@@ -288,7 +286,6 @@ namespace UnityEngine
 					map[c] = Attach(copy, (Component)Activator.CreateInstance(c.GetType(), true));
 					sources.Add(c);
 				}
-			sBuilding = building;
 			foreach (Transform child in src.transform.mChildren) copyTree(child.gameObject, copy.transform, map, sources);
 			return copy;
 		}

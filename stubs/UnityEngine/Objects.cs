@@ -80,7 +80,7 @@ namespace UnityEngine
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(req.type) == null) AddComponent(req.type);
 			Component c = Host.Attach(this, (Component)Activator.CreateInstance(type, true));
-			if (!Host.sBuilding) Host.AwakePending();
+			Host.AwakePending();
 			return c;
 		}
 
@@ -215,7 +215,7 @@ namespace UnityEngine
 				if (value != null) value.mChildren.Add(this);
 				position = pos;
 				rotation = rot;
-				if (!Host.sBuilding) Host.AwakePending();
+				Host.AwakePending();
 			}
 		}
 
