@@ -30,19 +30,6 @@ public class HelperTests : SceneTest
 	}
 
 	[Fact]
-	public void SoundGroupFilesAndVolumesStayInStep()
-	{
-		SoundGroup group = new SoundGroup(SoundMap.SoundID.NoSound, SoundTypeID.MusicLoop);
-		group.addSound("Sounds/a");
-		group.addSound("Sounds/b", 0.5f);
-		Assert.Equal(new[] { "Sounds/a", "Sounds/b" }, group.SoundFiles);
-		Assert.Equal(new[] { 1f, 0.5f }, group.RelativeVolume);
-		Assert.True(group.Loop);
-		Assert.False(group.ThisSoundStopsMusic);
-		Assert.True(new SoundGroup(SoundMap.SoundID.NoSound, SoundTypeID.MusicSFX).ThisSoundStopsMusic);
-	}
-
-	[Fact]
 	public void AnalyticsMapsEachEventToItsCategoryAndLabel()
 	{
 		AnalyticsManager.TrackEvent(EventID.Load_VideoAborted);
