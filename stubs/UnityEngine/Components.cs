@@ -137,10 +137,10 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Nothing is drawn: playing has no effect.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 
 	public class LineRenderer : Component
