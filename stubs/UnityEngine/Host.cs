@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
 		internal static readonly List<KeyValuePair<Object, float>> sDestroys = new List<KeyValuePair<Object, float>>();
 		static readonly List<Routine> sRoutines = new List<Routine>();
+		static readonly Dictionary<(Type, string), List<MethodInfo>> sMethods = new Dictionary<(Type, string), List<MethodInfo>>();
 		internal static bool sBuilding, sInFrame;
 		internal static int sFrameCount;
 		static int sPendingLevel = -1;
@@ -182,14 +183,12 @@ namespace UnityEngine
 		internal static bool Call(Component c, string name, object value)
 		{
 			MethodInfo plain = null, withValue = null;
-			for (Type t = c.GetType(); t != null && withValue == null; t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (m.Name != name) continue;
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 0 && plain == null) plain = m;
-					else if (ps.Length == 1 && value != null && fits(ps[0].ParameterType, ref value)) withValue = m;
-				}
+			foreach (MethodInfo m in methods(c.GetType(), name))
+			{
+				ParameterInfo[] ps = m.GetParameters();
+				if (ps.Length == 0 && plain == null) plain = m;
+				else if (ps.Length == 1 && value != null && withValue == null && fits(ps[0].ParameterType, ref value)) withValue = m;
+			}
 			MethodInfo method = withValue ?? plain;
 			if (method == null) return false;
 			try
@@ -202,6 +201,20 @@ namespace UnityEngine
 				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
 			}
 			return true;
+		}
+
+		/// <summary>The methods of that name, the type's own first, then its bases'; looked up once a type.</summary>
+		static List<MethodInfo> methods(Type type, string name)
+		{
+			(Type, string) key = (type, name);
+			List<MethodInfo> found;
+			if (sMethods.TryGetValue(key, out found)) return found;
+			found = new List<MethodInfo>();
+			for (Type t = type; t != null; t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (m.Name == name) found.Add(m);
+			sMethods[key] = found;
+			return found;
 		}
 
 		static bool fits(Type type, ref object value)
