@@ -83,11 +83,13 @@ public static class Scenes
 
 		GameObject menu = Make("TitleMenu", Vector3.zero);
 		TitleMenuManager manager = Add<TitleMenuManager>(menu);
-		manager.UIAnimator = Add<Animator>(menu);
 		AudioSource music = Add<AudioSource>(menu);
 		music.clip = Clip("TitleMusic");
 		manager.TitleVideo = Add<TitleVideoManager>(menu);
-		Add<AnimationEventCallbacks>(menu);
+		// The menu's animation, whose events reach only the callbacks beside it.
+		GameObject menuUI = Make("MenuUI", Vector3.zero, menu.transform);
+		manager.UIAnimator = Add<Animator>(menuUI);
+		Add<AnimationEventCallbacks>(menuUI);
 
 		GameObject bar = Make("PreloadBar", new Vector3(0, -4, 0));
 		LoaderPercent loader = Add<LoaderPercent>(bar);

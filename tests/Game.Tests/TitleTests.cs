@@ -45,7 +45,7 @@ public class TitleTests : SceneTest, IDisposable
 
 	public void Dispose() { mRelease.Release(); mServer.Stop(); }
 
-	Animator Menu { get { return Get<Animator>("TitleMenu"); } }
+	Animator Menu { get { return Get<Animator>("MenuUI"); } }
 
 	[Fact]
 	public void TitleStartTracksTheScreenAndFailsThePreloadWithoutAServer()
@@ -83,16 +83,18 @@ public class TitleTests : SceneTest, IDisposable
 		FramesUntil(10, () => Printed("'Title - Video - Play Begin'"));
 		Assert.True(Menu.GetBool("VideoLoaded"));
 		Assert.True(Printed("'Video Load - Complete'"));
-		Run("send TitleMenu StartPlayingVideo");
+		Run("send MenuUI StartPlayingVideo");
 		GameObject display = Find("VideoDisplay");
-		Assert.True(Printed("sound: intro_clip_with-fades"));
+		Assert.Equal(1, Count("TitleMenuManager.StartPlayingVideo()"));
+		Assert.Equal(1, Count("sound: intro_clip_with-fades"));
 		Run("frames 2");
 		Assert.True(Printed("'Title - Video - Play Complete'"));
 		Assert.True(Menu.GetBool("HasCompletedVideo"));
 		Assert.False(display.activeSelf);
 
-		Run("send TitleMenu HideSelf");
-		Assert.False(GameObject.Find("TitleMenu"));
+		Run("send MenuUI HideSelf");
+		Assert.False(GameObject.Find("MenuUI"));
+		Assert.True(GameObject.Find("TitleMenu"));
 	}
 
 	[Fact]
@@ -111,7 +113,7 @@ public class TitleTests : SceneTest, IDisposable
 	public void GotoGameLoadsTheGame()
 	{
 		Load(0);
-		Run("frames 1", "send TitleMenu GotoGame");
+		Run("frames 1", "send MenuUI GotoGame");
 		Assert.True(Printed("level 1"));
 		Assert.True(GameObject.Find("GameManager"));
 	}
@@ -134,7 +136,7 @@ public class TitleTests : SceneTest, IDisposable
 		mRelease.Release();
 		Load(0);
 		FramesUntil(10, () => Menu.GetBool("VideoLoaded"));
-		Run("click PlayButton", "send TitleMenu StartPlayingVideo");
+		Run("click PlayButton", "send MenuUI StartPlayingVideo");
 		GameObject display = Find("VideoDisplay");
 		Run("click SkipButton");
 		Assert.True(Printed("'Title - Video - Skip Play'"));
