@@ -200,7 +200,7 @@ public static class Scenes
 		Add<BoxCollider>(suv).size = new Vector3(2, 2, 4);
 		Add<AudioSource>(suv);
 		Add<CarAIControl>(suv).health = 100;
-		Add<CarController>(suv);
+		Add<CarController>(suv).topSpeed = 8;
 		Make("Headlight", new Vector3(0, 1, 2), suv.transform);
 		GameObject gunner = Ranged("Gunner", suv.transform, dead, tracer);
 		gunner.transform.localPosition = new Vector3(0, 2, 0);
@@ -214,6 +214,7 @@ public static class Scenes
 		CarPainter painter = Add<CarPainter>(car);
 		painter.car = Grid(Make("Body", Vector3.zero, car.transform), 5, 0.5f);
 		painter.carGlass = Grid(Make("Glass", new Vector3(0, 0.5f, 0), car.transform), 3, 0.5f);
+		Add<CarController>(car);
 		Add<CarUserControl>(car);
 		Transform endCameraPos = Make("EndCameraPos", new Vector3(0, 3, -8), car.transform).transform;
 

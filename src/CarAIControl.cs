@@ -1,12 +1,31 @@
 using UnityEngine;
 
 /// <summary>
-/// The enemy SUV: the player's car wears its health down, and it dies once with its gunners.
+/// The enemy SUV: drives toward the player's car; the car wears its health down, and it dies once with its gunners.
 /// </summary>
 public class CarAIControl : MonoBehaviour
 {
 	public float health = 100;
 	public bool dead = false;
+	
+	private CarController car;
+	
+	void Awake ()
+	{
+		car = GetComponent<CarController> ();
+	}
+	
+	void FixedUpdate ()
+	{
+		// A dead SUV stays where it died.
+		if (dead)
+			return;
+		
+		// Steers toward the player's car: by how far it lies to the side, full lock when it is behind.
+		Vector3 target = transform.InverseTransformPoint (GameManager.instance.car.transform.position);
+		float steering = target.z < 0 ? (target.x < 0 ? -1 : 1) : new Vector3 (target.x, 0, target.z).normalized.x;
+		car.Move (steering, 1);
+	}
 	
 	void OnCollisionEnter (Collision other)
 	{

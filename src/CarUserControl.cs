@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's car input. Control begins once the intro sets startTimer.
+/// The player's car input, handed to its CarController. Control begins once the intro sets startTimer.
 /// </summary>
 public class CarUserControl : MonoBehaviour
 {
@@ -10,9 +10,21 @@ public class CarUserControl : MonoBehaviour
 	public bool canControl = false;
 	public bool startTimer = false;
 	
+	private CarController car;
+	
 	void Awake ()
 	{
 		instance = this;
+		car = GetComponent<CarController> ();
+	}
+	
+	void FixedUpdate ()
+	{
+		if (canControl)
+		{
+			// Horizontal steers, Vertical accelerates.
+			car.Move (CrossPlatformInput.GetAxis ("Horizontal"), CrossPlatformInput.GetAxis ("Vertical"));
+		}
 	}
 	
 	void Update ()

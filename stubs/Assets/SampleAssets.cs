@@ -33,9 +33,20 @@ public static class CrossPlatformInput
 	public static float GetAxis(string name) { return Input.GetAxis(name); }
 }
 
-/// <summary>No member is called: the SUV's drive train, empty here.</summary>
+/// <summary>The drive train of the player's car and the SUV: plain moves on the ground plane, no wheels or forces.</summary>
 public class CarController : MonoBehaviour
 {
+	public float topSpeed = 20f;
+	public float turnSpeed = 90f;
+
+	/// <summary>For one physics step: turns by steering × turnSpeed degrees a second, goes forward by accel × topSpeed.</summary>
+	public void Move(float steering, float accel)
+	{
+		float step = Time.fixedDeltaTime;
+		transform.RotateAround(transform.position, Vector3.up, steering * turnSpeed * step);
+		Vector3 forward = Vector3.Scale(transform.forward, new Vector3(1, 0, 1)).normalized;
+		transform.position += forward * accel * topSpeed * step;
+	}
 }
 
 /// <summary>Only enabled is used: the mirror effect, empty here.</summary>

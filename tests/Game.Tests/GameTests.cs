@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5, 6, 10, 11, 14-18: the game's flow.
+// Jobs 5, 6, 10, 11, 14-18, 28: the game's flow.
 public class GameTests : GameTest
 {
 	[Fact]
@@ -26,6 +26,25 @@ public class GameTests : GameTest
 		Assert.True(Printed("'Game - Start Play'"));
 		Assert.True(CarUserControl.instance.canControl);
 		Assert.All(Living(""), g => Assert.Equal(0.8f, g.GetComponent<ThirdPersonCharacter>().moveSpeedMultiplier));
+	}
+
+	[Fact]
+	public void TheAxesDriveTheCarOnceControlStartsAndTheCameraFollows()
+	{
+		Load(1);
+		Transform car = Find("Car").transform;
+		Run("frames 1", "axis Vertical 1", "frames 30");
+		Assert.Equal(new Vector3(10, 0.5f, 0).ToString(), car.position.ToString());
+
+		Run("send Summary StartCameraAnimationToTopDown", "frames 30");
+		Assert.Equal(10f, car.position.x, 3);
+		Assert.True(car.position.z > 5);
+		Run("axis Horizontal 1", "frames 30");
+		Assert.True(car.position.x > 11);
+		Assert.Equal(0.5f, car.position.y, 3);
+		Transform cam = Find("MainCamera").transform;
+		Assert.Equal(car.position.x, cam.position.x, 3);
+		Assert.Equal(car.position.z, cam.position.z, 3);
 	}
 
 	[Fact]
@@ -155,13 +174,16 @@ public class GameTests : GameTest
 		KillCharacters();
 		WaitForWave(2);
 		GameObject suv = Find("SUV(Clone)");
-		Assert.Equal(new Vector3(0, 0.5f, 40).ToString(), suv.transform.position.ToString());
+		Vector3 car = Find("Car").transform.position;
+		float start = Vector3.Distance(Game.SUVStartTrans.position, car);
 		Assert.Equal(50f, suv.GetComponent<CarAIControl>().health);
 		Assert.True(suv.transform.FindChild("Headlight").gameObject.activeSelf);
 		KillCharacters();
 		Out.Clear();
-		Run("place SUV(Clone) 20 0.5 20", "collide Car SUV(Clone) 4.9", "collide Car SUV(Clone) 20", "collide Car SUV(Clone) 20");
-		Assert.Equal(10f, suv.GetComponent<CarAIControl>().health);
+		Run("frames 240");
+		Assert.True(Vector3.Distance(suv.transform.position, car) < start - 10, suv.transform.position.ToString());
+		Run("collide Car SUV(Clone) 4.9", "collide Car SUV(Clone) 20", "collide Car SUV(Clone) 20");
+		Assert.Equal(10f, suv.GetComponent<CarAIControl>().health, 3);
 		Assert.Equal(1, Time.timeScale);
 		Run("collide Car SUV(Clone) 20", "collide Car SUV(Clone) 20");
 		Assert.Equal(3, Count("sound: suvImpact"));
@@ -172,9 +194,12 @@ public class GameTests : GameTest
 		Assert.Equal(0, Waves.currSUV);
 		Assert.Equal(0, Waves.currRanged);
 		Assert.Equal(1, Count("sound: UI_WaveComplete"));
+		Vector3 wreck = suv.transform.position;
 		Run("frames 5");
 		Assert.True(Time.timeScale < 1);
+		Assert.Equal(wreck.ToString(), suv.transform.position.ToString());
 		WaitForWave(3);
+		Assert.Single(Living("SUV"));
 		Run("frames 600");
 		Assert.False(suv);
 

@@ -23,6 +23,8 @@ public abstract class SceneTest
 		PlayerPrefs.SetInt("isLowEnd", 0);
 		SoundController.IsMuteSfx = false;
 		SoundController.IsMuteMusic = false;
+		Host.Axis("Vertical", 0);
+		Host.Axis("Horizontal", 0);
 		// No video server: the title's download is refused at once.
 		HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
 	}
