@@ -174,6 +174,7 @@ public class GameTests : GameTest
 		KillCharacters();
 		WaitForWave(2);
 		GameObject suv = Find("SUV(Clone)");
+		Assert.Equal(new Vector3(0, 0.5f, 40).ToString(), suv.transform.position.ToString());
 		Vector3 car = Find("Car").transform.position;
 		float start = Vector3.Distance(Game.SUVStartTrans.position, car);
 		Assert.Equal(50f, suv.GetComponent<CarAIControl>().health);
