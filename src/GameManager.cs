@@ -288,9 +288,9 @@ public class GameManager : MonoBehaviour
 	void GetSpawnLoc(GameObject enemy)
 	{
 		// The loop repeats until the candidate is at least 2 units from every existing enemy. Car
-		// enemies always get the same fixed start point, so an enemy still parked there keeps this
-		// loop running.
+		// enemies try the fixed start point first and, while an enemy stands there, take the strip too.
 		bool foundSpawn = false;
+		bool triedSUVStart = false;
 		
         while (!foundSpawn)
 		{
@@ -306,9 +306,10 @@ public class GameManager : MonoBehaviour
 			else
 				spawnLoc.x = SpawnDistanceMaxX + Random.Range(-10.0f, 0.0f);
 			
-			if(enemy.GetComponent<CarController>())
+			if(enemy.GetComponent<CarController>() && !triedSUVStart)
 			{
 				spawnLoc = SUVStartTrans.position;
+				triedSUVStart = true;
 			}			
 			
 			foundSpawn = true;

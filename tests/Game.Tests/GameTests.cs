@@ -81,6 +81,15 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
+	public void AnSUVWhoseStartIsTakenSpawnsOnTheStripInstead()
+	{
+		StartGame();
+		Run("place Melee(Clone) 0 0.5 40");
+		Assert.True(System.Threading.Tasks.Task.Run(() => Game.SpawnEnemy(Game.SUV)).Wait(5000));
+		Assert.InRange(Find("SUV(Clone)").transform.position.x, -45f, -35f);
+	}
+
+	[Fact]
 	public void NextWaveHealsAndRandomWavesFollowTheAuthoredOnes()
 	{
 		StartGame();
