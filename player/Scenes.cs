@@ -261,8 +261,6 @@ public static class Scenes
 		manager.slowSpeed = 0.25f;
 		manager.slowTime = 0.5f;
 		manager.bottomBorder = bottomBorder;
-		manager.gameOverTimer = 0.5f;
-		manager.endGameSlowMo = 0.1f;
 		manager.endGameCameraPos = endCameraPos;
 		manager.mainCam = mainCam;
 		manager.bloodSplatter = Effect("BloodSplatter", prefabs, 2);

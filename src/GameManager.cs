@@ -183,13 +183,13 @@ public class GameManager : MonoBehaviour
 		if(gameOver)
 		{
 			// The summary or level reload fires once, on the frame the timer first drops below
-			// zero, and the timer is never reset.
+			// zero, and the timer is never reset. It counts real seconds, as time is slowed.
 			if(gameOverTimer > 0)
 			{
 				if(!slowMoEndGame)
 					EndGameSlowMo();
 				
-				gameOverTimer -= Time.deltaTime;
+				gameOverTimer -= Time.unscaledDeltaTime;
 				
 				if(gameOverTimer < 0)
 				{

@@ -16,6 +16,7 @@ namespace UnityEngine
 		static float sTimeScale = 1f;
 
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		/// <summary>The host's unscaled clock.</summary>
 		public static float realtimeSinceStartup { get; private set; }
@@ -25,6 +26,7 @@ namespace UnityEngine
 		internal static void advance(float dt)
 		{
 			realtimeSinceStartup += dt;
+			unscaledDeltaTime = dt;
 			deltaTime = dt * sTimeScale;
 			time += deltaTime;
 		}

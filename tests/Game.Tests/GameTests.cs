@@ -258,8 +258,12 @@ public class GameTests : GameTest
 		Assert.False(melee[2].GetComponent<AICharacterControlMelee>().dead);
 		Assert.Equal(0f, Get<UITexture>("HealthBlue").fillAmount);
 
-		FramesUntil(0, () => Printed("HighestScore"));
-		Assert.Equal(0.1f, Time.timeScale, 3);
+		// gameOverTimer counts 5 real seconds while time runs at endGameSlowMo.
+		Run("frames 290");
+		Assert.False(Printed("HighestScore"));
+		Run("frames 20");
+		Assert.True(Printed("HighestScore"));
+		Assert.Equal(0.001f, Time.timeScale, 4);
 		Assert.True(Printed("page: kongregate.stats.submit(\"FurthestWaveReached\", 1)"));
 		Assert.True(Printed("page: kongregate.stats.submit(\"CumulativeEnemiesKilled\", 2)"));
 		Assert.True(Printed("sound: UI_GameOverPanel"));
