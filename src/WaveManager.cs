@@ -59,9 +59,9 @@ public class WaveManager : MonoBehaviour {
 
 		spawnTimer -= Time.deltaTime;
 
-		// After a wave starts, further enemies are topped up every spawnWaveTimer seconds, and
-		// only while totalEnemies exceeds 15.
-		if(spawnTimer < 0 && totalEnemies > 15)
+		// Once the first wave has spawned, the enemies that the caps held back are topped up every
+		// spawnWaveTimer seconds.
+		if(spawnTimer < 0 && firstWaveSpawned)
 		{
 			SpawnWave();
 			spawnTimer = spawnWaveTimer;

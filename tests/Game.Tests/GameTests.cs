@@ -66,11 +66,11 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
-	public void WavesTopUpWhileMoreThanFifteenAreDue()
+	public void WavesTopUpWhatTheCapsHeldBack()
 	{
 		Load(1);
 		Run("frames 1");
-		Waves.waves[0].numOfMelee = 20;
+		Waves.waves[0].numOfMelee = 12;
 		Run("send Summary StartCameraAnimationToTopDown", "frames 1");
 		Assert.Equal(10, Living("Melee").Length);
 		Host.Collide(Find("Car"), Living("Melee")[0], 10);
