@@ -71,6 +71,7 @@ public class CarPainter : MonoBehaviour {
                
         // The hit snaps to the nearest body vertex in local space, so the paint is centred on the
         // mesh surface.
+        Vector3 hitPoint = _vertex;
         _vertex = NearestVertexTo(_vertex, true);
         Vector3[] carVertices = car.mesh.vertices;
         Color[] carColors = car.mesh.colors;
@@ -78,9 +79,8 @@ public class CarPainter : MonoBehaviour {
         for (int i = 0; i < carVertices.Length; i++)
         {
             Vector3 wp = carVertices[i];
-            // Mesh y is negated before the distance check, so the vertices compared lie in
-            // y-mirrored space relative to the snapped centre.
-            wp = new Vector3(carVertices[i].x, -carVertices[i].y, carVertices[i].z);
+            // Vertices are compared in the same local space as the snapped centre.
+            wp = new Vector3(carVertices[i].x, carVertices[i].y, carVertices[i].z);
             float dist = (wp - _vertex).magnitude;
 
             if (dist > _radius)
@@ -96,9 +96,8 @@ public class CarPainter : MonoBehaviour {
 
         car.mesh.colors = carColors;
 		
-		// The body-snapped point is passed back as if it were a world position and snapped again
-		// to the glass mesh.
-		_vertex = NearestVertexTo(_vertex, false);
+		// The hit snaps to the nearest glass vertex as well.
+		_vertex = NearestVertexTo(hitPoint, false);
 		
 		carVertices = carGlass.mesh.vertices;
         carColors = carGlass.mesh.colors;
@@ -106,7 +105,7 @@ public class CarPainter : MonoBehaviour {
 		for (int i = 0; i < carVertices.Length; i++)
         {
             Vector3 wp = carVertices[i];
-            wp = new Vector3(carVertices[i].x, -carVertices[i].y, carVertices[i].z);
+            wp = new Vector3(carVertices[i].x, carVertices[i].y, carVertices[i].z);
             float dist = (wp - _vertex).magnitude;
 
             // Glass uses twice the body radius.

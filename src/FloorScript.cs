@@ -184,7 +184,7 @@ public class FloorScript : MonoBehaviour
         for (int i = 0; i < floorVertices.Length; i++)
         {
             Vector3 wp = floorVertices[i];
-            // Mesh y is negated as in the car painter. Distances are measured against the nearest
+            // Mesh y is negated. Distances are measured against the nearest
             // vertex in local space.
             wp = new Vector3(floorVertices[i].x, -floorVertices[i].y, floorVertices[i].z);
             float dist = (wp - _vertex).magnitude;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,19 @@ public class WorldTests : GameTest
 		Assert.Single(All<ParticleSystem>(), p => p.name == "BloodSplatterSmall(Clone)");
 		Run("key Y", "collide Car Hips 5");
 		Assert.Single(All<ParticleSystem>(), p => p.name == "BloodSplatterSmall(Clone)");
+	}
+
+	[Fact]
+	public void PaintLandsAtTheHitOnARaisedBodyAndOnTheGlass()
+	{
+		StartGame();
+		Mesh body = Find("Body").GetComponent<MeshFilter>().mesh;
+		body.vertices = System.Array.ConvertAll(body.vertices, v => v + Vector3.up);
+		// the car stands at (10, 0.5, 0): the hit is over the body's and the glass's +x +z corners
+		CarPainter.instance.PaintVertexColorsWithParams(new Vector3(11, 1.5f, 1), 0.2f, 1);
+		System.Func<Color[], int[]> painted = colors => Enumerable.Range(0, colors.Length).Where(i => colors[i].r > 0).ToArray();
+		Assert.Equal(new[] { 24 }, painted(CarColors));
+		Assert.Equal(new[] { 8 }, painted(Find("Glass").GetComponent<MeshFilter>().mesh.colors));
 	}
 
 	[Fact]
