@@ -47,10 +47,9 @@ public class TitleVideoManager : MonoBehaviour
 		}
 		else
 		{
-			// The callback runs before mLoadedVideo is assigned, so in it mLoadedVideo is still
-			// null on the first load.
-			onPreloadVideoSuccess();
+			// mLoadedVideo is assigned before the callback runs, so the callback can use it.
 			mLoadedVideo = mVideoLoader.movie;
+			onPreloadVideoSuccess();
 		}
 	}
 	
