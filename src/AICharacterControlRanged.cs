@@ -113,7 +113,7 @@ public class AICharacterControlRanged : MonoBehaviour
         }
 
         if (!dead)
-            transform.LookAt(GameManager.instance.car.transform.position + new Vector3(0, transform.position.y, 0));
+            transform.LookAt(Vector3.Scale(GameManager.instance.car.transform.position, new Vector3(1, 0, 1)) + new Vector3(0, transform.position.y, 0));
 
 		//to avoid attacking you constantly, there's an aiming phase.
         timer -= Time.deltaTime;

@@ -165,8 +165,8 @@ public class ComboManager : MonoBehaviour
         // Phrases appear only for combos of 6 or more kills.
         if (mEnemiesKilledInCombo >= 6)
         {
-            // Random.value can be exactly 1, which would give an index equal to Count.
-            int phraseIndex = Mathf.FloorToInt(UnityEngine.Random.value * mPhraseOptions.Count);
+            // The int range leaves out its max, so the index stays below Count.
+            int phraseIndex = UnityEngine.Random.Range(0, mPhraseOptions.Count);
             LabelComboPhrase.text = mPhraseOptions[phraseIndex];
 
             // remove phrase from list

@@ -73,9 +73,9 @@ public class FloorScript : MonoBehaviour
 			
 			index++;
 			
-			// Equality with a float count works only for whole numbers. A fractional count lets
-			// index go past the list end.
-			if(index == numberOfPuddles)
+			// Wraps once index reaches the float count, so a fractional count wraps after the
+			// rounded-up number of puddles made in Start.
+			if(index >= numberOfPuddles)
 			{
 				index = 0;
 			}
