@@ -288,7 +288,8 @@ public class GameManager : MonoBehaviour
 	void GetSpawnLoc(GameObject enemy)
 	{
 		// The loop repeats until the candidate is at least 2 units from every existing enemy. Car
-		// enemies try the fixed start point first and, while an enemy stands there, take the strip too.
+		// enemies try the fixed start point first and, while an enemy stands there, take the
+		// strip too.
 		bool foundSpawn = false;
 		bool triedSUVStart = false;
 		
